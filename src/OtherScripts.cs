@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CameraTargetCourse : MonoBehaviour
+{
+
+}
+
+public class StartPosition : MonoBehaviour
+{
+
+}
