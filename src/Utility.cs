@@ -76,6 +76,7 @@ public class Utility : MonoBehaviour {
 		}
 
 		CreateInterstitial();
+		StartCoroutine(Banner());
 		
 	}
 	
