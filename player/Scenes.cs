@@ -180,6 +180,7 @@ public static class Scenes
             game.courses.courses[h].shots = 3;
             Transform hole = Thing("" + (h + 1), game.courses.transform, Vector3.zero).transform;
             Thing("StartPosition", hole, Vector3.zero).AddComponent<StartPosition>();
+            Thing("CameraTargetCourse", hole, new Vector3(0, 0, 4)).AddComponent<CameraTargetCourse>();
             GameObject cup = Thing("Hole", hole, new Vector3(0, 0, 5));
             cup.AddComponent<Hole>();
             cup.AddComponent<SphereCollider>().isTrigger = true;

@@ -38,14 +38,19 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         readonly string unitId;
-        public bool loaded;
+        bool loaded;
 
         public BannerView(string unitId, AdSize size, AdPosition position) { this.unitId = unitId; }
 
         public void LoadAd(AdRequest request) => loaded = true;
-        public void Show() => Console.WriteLine("AdMob banner shown: " + unitId);
         public void Hide() => Console.WriteLine("AdMob banner hidden: " + unitId);
         public void Destroy() => loaded = false;
+
+        public void Show()
+        {
+            if (loaded)
+                Console.WriteLine("AdMob banner shown: " + unitId);
+        }
     }
 
     public class InterstitialAd

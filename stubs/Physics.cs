@@ -65,7 +65,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public struct RaycastHit
@@ -111,8 +110,8 @@ namespace UnityEngine
                         Bounce(ra, a, b);
                     else
                         Bounce(rb, b, a);
-                    Message(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b });
-                    Message(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a });
+                    Message(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
+                    Message(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
                 }
             contacts = now;
         }
