@@ -82,7 +82,7 @@ public class CameraControl : MonoBehaviour
             float currentHeight = transform.position.y;
 
             currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDampingCourse * Time.deltaTime);
-            currentHeight = Mathf.Lerp(currentHeight, wantedHeight, rotationDampingCourse * Time.deltaTime);
+            currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDampingCourse * Time.deltaTime);
 
             Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
             Vector3 wantedPosition = course.position - currentRotation * Vector3.forward * distanceCourse;

@@ -96,7 +96,7 @@ public class PromoGames : MonoBehaviour
                     text = node.SelectSingleNode("Text").InnerText;
 
                     gameLink = Regex.Replace(gameLink, @"\s+", "");
-                    text = Regex.Replace(text, @"\s+", "");
+                    text = Regex.Replace(text, @"\s+", " ").Trim();
 
                     if (gameLink == "https://play.google.com/store/apps/details?id=com.LorviTia.MiniGolf3D")
                     {
@@ -224,7 +224,7 @@ public class PromoGames : MonoBehaviour
 
         text.AddComponent<CanvasRenderer>();
         Text textT = text.AddComponent<Text>();
-        textT.text = this.text == string.Empty ? "Free Game" : this.text;
+        textT.text = string.IsNullOrEmpty(this.text) ? "Free Game" : this.text;
         textT.font = font == null ? Resources.GetBuiltinResource (typeof(Font), "Arial.ttf") as Font : font;
         textT.alignment = TextAnchor.MiddleCenter;
         textT.fontSize = fontSize;

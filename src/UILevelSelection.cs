@@ -90,7 +90,7 @@ public class UILevelSelection : MonoBehaviour
                     image.sprite = levelButtonTextureLocked;
 
                 float x = xStart + iTotal % levelsPerRow * levelButtonSize + iTotal % levelsPerRow * xSpacing;
-                float y = yStart - (Mathf.FloorToInt((float)(iTotal / levelsPerRow))) * levelButtonSize + Mathf.FloorToInt((float)(iTotal / levelsPerRow)) * ySpacing;
+                float y = yStart - (Mathf.FloorToInt((float)(iTotal / levelsPerRow))) * levelButtonSize - Mathf.FloorToInt((float)(iTotal / levelsPerRow)) * ySpacing;
 
                 levelRT.anchorMin = new Vector2(x, y);
                 levelRT.anchorMax = new Vector2(x + levelButtonSize, y + levelButtonSize);

@@ -129,9 +129,9 @@ public class UIStore : MonoBehaviour
             {
                 storeUpgradeUIs[i].buyButton.gameObject.SetActive(false);
             }
-            else if (store.GetUpgradeCost(i) > store.curCoins)
+            else
             {
-                storeUpgradeUIs[i].buyButton.interactable = false;
+                storeUpgradeUIs[i].buyButton.interactable = store.GetUpgradeCost(i) <= store.curCoins;
             }
         }
 

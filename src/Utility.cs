@@ -85,7 +85,7 @@ public class Utility : MonoBehaviour {
 			if(Time.realtimeSinceStartup - t>=adTimeOut){
 				loadingAd = false;
 				loading = false;
-				DestroyInterstitial();
+				CreateInterstitial();
 			}
 		}else{
 			if(Input.GetKeyDown(KeyCode.Escape)){

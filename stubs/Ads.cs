@@ -56,13 +56,18 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         readonly string unitId;
-        bool loaded;
+        bool loaded, destroyed;
 
         public InterstitialAd(string unitId) { this.unitId = unitId; }
 
-        public void LoadAd(AdRequest request) => loaded = true;
+        public void LoadAd(AdRequest request) => loaded = !destroyed;
         public bool IsLoaded() => loaded;
-        public void Destroy() => loaded = false;
+
+        public void Destroy()
+        {
+            loaded = false;
+            destroyed = true;
+        }
 
         public void Show()
         {

@@ -31,7 +31,7 @@ public class ServicesTests
         File.WriteAllText(xml, "<Games><Game><GameURL> https://example.com/other </GameURL><ImageURL>"
             + Path.Combine(AppContext.BaseDirectory, "data/game.png") + "</ImageURL><Text>Other Game</Text></Game></Games>");
         Play.Start("", xml);
-        Assert.Contains("text Text: OtherGame", Play.Do("click FreeGame"));
+        Assert.Contains("text Text: Other Game", Play.Do("click FreeGame"));
         Assert.Equal(4, GameObject.Find("GameImage").GetComponent<Image>().sprite.texture.width);
 
         Assert.DoesNotContain("button Close", Play.Do("click GameLinkButton"));
@@ -58,6 +58,17 @@ public class ServicesTests
         Assert.DoesNotMatch("Unity Ads|interstitial", Play.printed.ToString());
         Play.Do("click 1");
         Assert.Single(Regex.Matches(Play.printed.ToString(), "Unity Ads: defaultZone|AdMob interstitial shown"));
+    }
+
+    [Fact]
+    public void AnInterstitialThatTimedOutIsReplacedForTheNextAd()
+    {
+        Play.Start();
+        Utility.instance.Interstitial();
+        Play.Do("wait 4");
+        Utility.instance.unityAds = false;
+        Play.Do("click 1", "escape", "wait 0.1", "click 1", "escape", "wait 0.1", "click 1");
+        Assert.Contains("AdMob interstitial shown", Play.printed.ToString());
     }
 
     [Fact]

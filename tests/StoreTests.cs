@@ -38,6 +38,9 @@ public class StoreTests
         Assert.True(Store.instance.balls[1].locked);
         Assert.Equal(0, Store.instance.upgrades[0].amountCur);
         Assert.Equal(30, PlayerPrefs.GetInt("Coins"));
+
+        Play.Do("click CloseStore", "wait 3", "click FreeMoney", "click OpenStore", "click UpgradesTab", "click BuyUpgrade0");
+        Assert.Equal(1, Store.instance.upgrades[0].amountCur);
     }
 
     [Fact]
