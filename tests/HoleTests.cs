@@ -143,10 +143,10 @@ public class HoleTests
     public void SceneHelpersFollowRotateAndDrawTheirParts()
     {
         Assert.Contains("camera at (0.00, 5.00, -10.00) looking (0.00, -0.45, 0.89)", Play.Start());
-        string hole = Play.Do("click 1");
+        Play.Do("click 1");
         Assert.DoesNotContain("WinMenu", string.Join(" ", Engine.Components<Transform>().Select(t => t.name)));
 
-        hole = Play.Hole("1");
+        string hole = Play.Do("click Ball0", "key");
         Assert.Contains("drawn touchButton at (360, 184, 80x80)", hole);
         Transform windmill = GameObject.Find("Windmill").transform;
         float angle = windmill.eulerAngles.z;
