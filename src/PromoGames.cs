@@ -290,7 +290,7 @@ public class PromoGames : MonoBehaviour
 
     public void OpenLink()
     {
-        Unity.Lang.Utils.isC4NOP(gameLink);
+        Application.OpenURL(gameLink);
         Close();
     }
 
