@@ -152,8 +152,8 @@ public class GameManager : MonoBehaviour
         if (playing)
         {
             EndGame();
-            int holeIndex = PlayerPrefs.GetInt("HighestLvl" + courseI);
-            if(holeIndex < holeI)
+            int highestLvl = PlayerPrefs.GetInt("HighestLvl" + courseI);
+            if(highestLvl < holeI)
                 PlayerPrefs.SetInt("HighestLvl" + courseI, holeI);
 
             if (PlayServices.I.loggedIn)
@@ -188,13 +188,13 @@ public class GameManager : MonoBehaviour
             ui.winMenu.SetActive(true);
             ui.winText.text = "Finished Hole " + holeI + "!";
 
-            int coints = PlayerPrefs.GetInt("Coins");
-            coints += 10 * coinFactor;
-            PlayerPrefs.SetInt("Coins", coints);
+            int coins = PlayerPrefs.GetInt("Coins");
+            coins += 10 * coinFactor;
+            PlayerPrefs.SetInt("Coins", coins);
 
             string coinF = coinFactor > 1 ? " x" + coinFactor : string.Empty;
             ui.coinsGainedText.text = "+10" + coinF + " Coins";
-            ui.coinsCurrentText.text = "Coins: " + coints;
+            ui.coinsCurrentText.text = "Coins: " + coins;
 
             if (holeI >= 18)
             {

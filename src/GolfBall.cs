@@ -53,9 +53,9 @@ public class GolfBall : MonoBehaviour
         ui.powerbar.color = tmp;
 
 
-        foreach (var i in balls)
+        foreach (var b in balls)
         {
-            i.transform.localPosition = Vector3.zero;
+            b.transform.localPosition = Vector3.zero;
         }
     }
 

@@ -5,18 +5,18 @@ public class TouchButton : MonoBehaviour {
 	public Texture2D buttonTexture;
 	public float size = 0.1f;
 	public Vector2 position;
-	Rect gasRect;
+	Rect guiRect;
 	public bool pressed;
 	
-	Rect r;
+	Rect touchRect;
 	// Use this for initialization
 	void Start () {
 		float h = (Screen.width*size)/buttonTexture.width*buttonTexture.height;
 		float w = Screen.width*size;
 		float x = position.x*Screen.width;
 		float y = position.y*Screen.height-h;
-		gasRect = new Rect (x,y,w,h);
-		r = new Rect(x,Screen.height-y-h,w,h);
+		guiRect = new Rect (x,y,w,h);
+		touchRect = new Rect(x,Screen.height-y-h,w,h);
 	}
 	
 	void Setup(){
@@ -28,13 +28,13 @@ public class TouchButton : MonoBehaviour {
 		if (Time.timeScale != 0) { 
 			pressed = false;
 			foreach (Touch t in Input.touches){
-				if(Contains(t.position,r)){ pressed = true; }	
+				if(Contains(t.position,touchRect)){ pressed = true; }	
 			}
 		}
 	}
 	
 	void OnGUI () {
-		GUI.DrawTexture(gasRect,buttonTexture);
+		GUI.DrawTexture(guiRect,buttonTexture);
 	}
 	
 	bool Contains(Vector2 v, Rect r){	

@@ -60,7 +60,7 @@ public class UILevelSelection : MonoBehaviour
 
             for (int i = 0; i < levelsPerPage; i++)
             {
-                int iTotal = i;
+                int iLocal = i;
                 i = p * levelsPerPage + i;
 
                 if (i >= levels)
@@ -79,7 +79,7 @@ public class UILevelSelection : MonoBehaviour
 
                 Button btn = level.AddComponent<Button>();
 
-                if (iTotal <= highestLvl || iTotal == 0)
+                if (iLocal <= highestLvl || iLocal == 0)
                 {
                     image.sprite = levelButtonTextureUnlocked;
 
@@ -89,8 +89,8 @@ public class UILevelSelection : MonoBehaviour
                 else
                     image.sprite = levelButtonTextureLocked;
 
-                float x = xStart + iTotal % levelsPerRow * levelButtonSize + iTotal % levelsPerRow * xSpacing;
-                float y = yStart - (Mathf.FloorToInt((float)(iTotal / levelsPerRow))) * levelButtonSize - Mathf.FloorToInt((float)(iTotal / levelsPerRow)) * ySpacing;
+                float x = xStart + iLocal % levelsPerRow * levelButtonSize + iLocal % levelsPerRow * xSpacing;
+                float y = yStart - (Mathf.FloorToInt((float)(iLocal / levelsPerRow))) * levelButtonSize - Mathf.FloorToInt((float)(iLocal / levelsPerRow)) * ySpacing;
 
                 levelRT.anchorMin = new Vector2(x, y);
                 levelRT.anchorMax = new Vector2(x + levelButtonSize, y + levelButtonSize);
@@ -109,8 +109,8 @@ public class UILevelSelection : MonoBehaviour
 
                 text.AddComponent<CanvasRenderer>();
                 Text textT = text.AddComponent<Text>();
-                if (iTotal <= highestLvl || iTotal == 0)
-                    textT.text = (iTotal + 1) + "";
+                if (iLocal <= highestLvl || iLocal == 0)
+                    textT.text = (iLocal + 1) + "";
                 textT.font = font == null ? Resources.GetBuiltinResource(typeof(Font), "Arial.ttf") as Font : font;
                 textT.alignment = TextAnchor.MiddleCenter;
                 textT.fontSize = fontSize;
@@ -124,7 +124,7 @@ public class UILevelSelection : MonoBehaviour
 
                 levelRT.localScale = Vector3.one;
 
-                i = iTotal;
+                i = iLocal;
             }
 
             selectionUIs[p] = page;

@@ -26,14 +26,14 @@ public class UIMain : MonoBehaviour
             if (t > 2)
             {
                 t = 0;
-                freeMoneyButton.interactable = Utility.instance.IsRewarededUnityAdReady();
+                freeMoneyButton.interactable = Utility.instance.IsRewardedUnityAdReady();
             }
         }
     }
 
     void OnEnable()
     {
-        freeMoneyButton.interactable = Utility.instance.IsRewarededUnityAdReady();
+        freeMoneyButton.interactable = Utility.instance.IsRewardedUnityAdReady();
     }
 
     public void FreeMoney()

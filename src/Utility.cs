@@ -281,7 +281,7 @@ public class Utility : MonoBehaviour {
 		}
 	}
 
-	public bool IsRewarededUnityAdReady(){
+	public bool IsRewardedUnityAdReady(){
 		if(Advertisement.isInitialized && Advertisement.IsReady("rewardedVideoZone")){
 			return true;
 		}else{
