@@ -200,7 +200,7 @@ public class GameManager : MonoBehaviour
             {
                 ui.nextLevelText.text = "Next Course";
             }
-            if (Mathf.FloorToInt(((float)util.levelToLoad / 18f)) + 1 >= Application.levelCount)
+            if (Mathf.FloorToInt(util.levelToLoad / 18f) + 1 >= Application.levelCount)
             {
                 ui.nextLevelButton.gameObject.SetActive(false);
             }

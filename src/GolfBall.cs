@@ -180,8 +180,7 @@ public class GolfBall : MonoBehaviour
         yield return null;
 
         game.Shot();
-        Vector3 shootVelocity = ((cam.cameraTarget.forward) * force);
-        m_rigidbody.velocity = shootVelocity;
+        m_rigidbody.velocity = cam.cameraTarget.forward * force;
         rolling = true;
         forceMeter = false;
         stopTimer = 0;

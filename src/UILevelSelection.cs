@@ -34,7 +34,7 @@ public class UILevelSelection : MonoBehaviour
 
 	void Start ()
     {
-        int pages = Mathf.CeilToInt((float)levels / (float)levelsPerPage);
+        int pages = Mathf.CeilToInt((float)levels / levelsPerPage);
         selectionUIs = new GameObject[pages];
 
         for (int p = 0; p < pages; p++)
@@ -90,7 +90,7 @@ public class UILevelSelection : MonoBehaviour
                     image.sprite = levelButtonTextureLocked;
 
                 float x = xStart + iLocal % levelsPerRow * levelButtonSize + iLocal % levelsPerRow * xSpacing;
-                float y = yStart - (Mathf.FloorToInt((float)(iLocal / levelsPerRow))) * levelButtonSize - Mathf.FloorToInt((float)(iLocal / levelsPerRow)) * ySpacing;
+                float y = yStart - iLocal / levelsPerRow * levelButtonSize - iLocal / levelsPerRow * ySpacing;
 
                 levelRT.anchorMin = new Vector2(x, y);
                 levelRT.anchorMax = new Vector2(x + levelButtonSize, y + levelButtonSize);

@@ -9,8 +9,7 @@ public class UIStartHelper : MonoBehaviour
 	{
 	    if(resetPosition)
 		{
-			RectTransform t;
-            t = GetComponent<RectTransform>();
+			RectTransform t = GetComponent<RectTransform>();
             t.offsetMin = t.offsetMax = new Vector2(0, 0);
 		}
 
